@@ -89,7 +89,7 @@ namespace TORVOTEC.Exceptions
       /// </summary>
       public int Result;
 
-      public OperationFailureException(string sMessage, int nResults) : base()
+      public OperationFailureException(string sMessage, int nResults) : base(sMessage)
       {
          Result = nResults;
       }
@@ -98,7 +98,7 @@ namespace TORVOTEC.Exceptions
       /// Stores the enum's underlying integer, so callers read the same Result field whichever
       /// constructor raised the failure.
       /// </summary>
-      public OperationFailureException(string sMessage, Results resResults) : base()
+      public OperationFailureException(string sMessage, Results resResults) : base(sMessage)
       {
          Result = (int)resResults;
       }
