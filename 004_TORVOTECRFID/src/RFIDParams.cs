@@ -82,7 +82,7 @@ namespace TORVOTEC.RFID
         }
 
         /// <summary>
-        /// The getter queries the power state and returns iPowerMode.
+        /// The getter queries the power state and returns what the device reported.
         /// </summary>
         public bool PowerMode
         {
@@ -90,7 +90,7 @@ namespace TORVOTEC.RFID
             {
                 RFID_GetPowerState(iPowerMode);
 
-                return iPowerMode;
+                return pPower_Mode;
             }
 
 
@@ -192,7 +192,7 @@ namespace TORVOTEC.RFID
         {
             fixed (TAG_MASK* i = &PrvWin32Tag_MASK)
             {
-                RFID_SetTagMask(hReader, i);
+                RFID_GetTagMask(hReader, i);
             }
         }
 

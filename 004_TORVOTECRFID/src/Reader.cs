@@ -162,6 +162,10 @@ namespace TORVOTEC.RFID
                         
             OpenReader(1);
 
+            // The Actions and Parameters objects make their native calls on the open reader.
+            prvActions.hReader = hReader;
+            pParameters.hReader = hReader;
+
             // Assigned before RFID_EnableTriggerCallback because that call passes this field to
             // native code.
             PrvTriggerButtonHandler = (pTriggerCallbackParam)TriggerButtonCallbackFnc;
