@@ -42,6 +42,12 @@ namespace TORVOTEC.Tests
         public void GreenLedSwitchesOnThenOff()
         {
             LED green = new LED(Named("Green LED"));
+            var seen = new System.Collections.Generic.List<int>();
+            green.StateChange += (sender, e) =>
+            {
+                Assert.Same(green, sender);
+                seen.Add(NOTIFY_StubGetState(0));
+            };
 
             green.State = NotifyState.ON;
             Assert.Equal(1, NOTIFY_StubGetState(0));
@@ -49,6 +55,7 @@ namespace TORVOTEC.Tests
 
             green.State = NotifyState.OFF;
             Assert.Equal(0, NOTIFY_StubGetState(0));
+            Assert.Equal(new[] { 1, 0 }, seen);
         }
 
         [Fact]

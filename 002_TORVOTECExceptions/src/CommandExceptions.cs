@@ -11,7 +11,7 @@ namespace TORVOTEC.Exceptions
        /// <summary>
        /// The debugInfo value is kept with the exception alongside the message.
        /// </summary>
-       public DebugModeException(string sMessage, int debugInfo) 
+       public DebugModeException(string sMessage, int debugInfo) : base(sMessage)
        {
             DebugResult = debugInfo;
        }
@@ -28,7 +28,7 @@ namespace TORVOTEC.Exceptions
        
        private int DebugResult;
 
-       public DebugModeUnsupportedEnumValue(string sMessage, int debugInfo) 
+       public DebugModeUnsupportedEnumValue(string sMessage, int debugInfo) : base(sMessage)
        {
            
             DebugResult = debugInfo;
@@ -39,7 +39,7 @@ namespace TORVOTEC.Exceptions
 
    public class InvalidDataTypeException : Exception
    {
-      public InvalidDataTypeException(string sMessage) : base()
+      public InvalidDataTypeException(string sMessage) : base(sMessage)
       {
       }
 
@@ -50,7 +50,7 @@ namespace TORVOTEC.Exceptions
 
    public class InvalidIndexerException : Exception
    {
-      public InvalidIndexerException(string sMessage)
+      public InvalidIndexerException(string sMessage) : base(sMessage)
       {
       }
 
@@ -61,7 +61,7 @@ namespace TORVOTEC.Exceptions
 
    public class InvalidRequestException : Exception
    {
-      public InvalidRequestException(string sMessage) : base()
+      public InvalidRequestException(string sMessage) : base(sMessage)
       {
       }
 
@@ -72,7 +72,7 @@ namespace TORVOTEC.Exceptions
 
    public class InvalidUsageException : Exception
    {
-      public InvalidUsageException(string sMessage) : base()
+      public InvalidUsageException(string sMessage) : base(sMessage)
       {
       }
 
@@ -106,14 +106,14 @@ namespace TORVOTEC.Exceptions
 
    public class UnimplementedFunctionException : Exception
    {
-      public UnimplementedFunctionException(string sMessage) : base()
+      public UnimplementedFunctionException(string sMessage) : base(sMessage)
       {
       }
    }
 
    public class WrongMarshalSizeException : Exception
    {
-      public WrongMarshalSizeException(string sMessage) : base()
+      public WrongMarshalSizeException(string sMessage) : base(sMessage)
       {
       }
    }

@@ -85,6 +85,7 @@ namespace TORVOTEC.Notification
 						LedCycle(PrivateNum,OnDura,offDura,Count);
 					}
 				}				
+				base.State = value;
 			}
 		}
 

@@ -73,6 +73,8 @@ namespace TORVOTEC.Notification
 			set
 			{
 				MyTest = value;
+				if (c != null)
+					c(this, EventArgs.Empty);
 			}
 		}
 		private NotifyType MyType;

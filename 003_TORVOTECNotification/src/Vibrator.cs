@@ -96,6 +96,7 @@ namespace TORVOTEC.Notification
 						LedSet(2,2);
 					}
 				}
+				base.State = value;
 			}
 		}
 
