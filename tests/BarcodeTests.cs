@@ -89,6 +89,35 @@ namespace TORVOTEC.Tests
         }
 
         [Fact]
+        public void SettingOneOptionOnANewObjectKeepsTheOthers()
+        {
+            Reader reader = new Reader();
+
+            new dpCODE39(reader).FullAscii = true;
+            new dpCODE39(reader).CheckXmit = true;
+            new dpEAN8(reader).AddendaReq = true;
+            new dpEAN8(reader).CheckXmit = true;
+            new dpEAN13(reader).ConvertISBN = true;
+            new dpEAN13(reader).CheckXmit = true;
+            new dpCODABAR(reader).NotisEditing = true;
+            new dpCODABAR(reader).VerifyCheckDigit = true;
+            new dpINT2OF5(reader).ConvertToEAN13 = true;
+            new dpINT2OF5(reader).CheckXmit = true;
+            new dpUPCA(reader).Dig5Addenda = true;
+            new dpUPCA(reader).CheckXmit = true;
+            new dpMATRIX2OF5(reader).Redundancy = true;
+            new dpMATRIX2OF5(reader).VerifyCheckDigit = true;
+
+            Assert.True(new dpCODE39(reader).FullAscii);
+            Assert.True(new dpEAN8(reader).AddendaReq);
+            Assert.True(new dpEAN13(reader).ConvertISBN);
+            Assert.True(new dpCODABAR(reader).NotisEditing);
+            Assert.True(new dpINT2OF5(reader).ConvertToEAN13);
+            Assert.True(new dpUPCA(reader).Dig5Addenda);
+            Assert.True(new dpMATRIX2OF5(reader).Redundancy);
+        }
+
+        [Fact]
         public void TheOcrSetupIsWrittenAndReadBack()
         {
             Reader reader = new Reader();

@@ -259,8 +259,8 @@ namespace TORVOTEC.Barcode
         }
 
         /// <summary>
-        /// Writes every field, not just the one that changed. A field that has never been loaded by
-        /// a getter still holds false, so it goes to the reader as 0.
+        /// Writes every field, not just the one that changed. Each setter loads the fields from the
+        /// reader first, so the options it does not change go back as the reader has them.
         /// </summary>
         private void SetData()
         {
@@ -294,6 +294,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 // The field is assigned before SetData because SetData reads the new value from
                 // the fields, not from a parameter.
                 bCheckEnable = value;
@@ -309,6 +310,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bCheckXmit = value;
                 SetData();
             }
@@ -322,6 +324,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bStartStopXmit = value;
                 SetData();
             }
@@ -335,8 +338,9 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
-                // Like every Code 39 setter, this also rewrites the other six options from their
-                // cached fields.
+                RetrieveData();
+                // Like every Code 39 setter, this also rewrites the other six options, from the
+                // fields RetrieveData has just loaded.
                 bAppendMode = value;
                 SetData();
             }
@@ -350,6 +354,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bFullAscii = value;
                 SetData();
             }
@@ -363,6 +368,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bCode32Conv = value;
                 SetData();
             }
@@ -376,6 +382,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bCode32Prefix = value;
                 SetData();
             }
@@ -461,8 +468,8 @@ namespace TORVOTEC.Barcode
             bDig5Addenda = ConvertUIntToBool(CurrentDecoderParams.dec_specific.dwUntyped5);
         }
         /// <summary>
-        /// All six slots are written from the fields. A field not yet loaded by a getter is sent as
-        /// 0.
+        /// All six slots are written from the fields, which each setter loads from the reader
+        /// first.
         /// </summary>
         private void SetData()
         {
@@ -488,6 +495,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 // Assigned before SetData, which takes the value from the field.
                 bConvertToEAN13 = value;
                 SetData();
@@ -502,6 +510,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bCheckXmit = value;
                 SetData();
             }
@@ -516,6 +525,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bDig2Addenda = value;
                 SetData();
             }
@@ -529,6 +539,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bDig5Addenda = value;
                 SetData();
             }
@@ -542,6 +553,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bAddendaReq = value;
                 SetData();
             }
@@ -555,6 +567,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bAddendaSep = value;
                 SetData();
             }
@@ -595,8 +608,8 @@ namespace TORVOTEC.Barcode
         }
 
         /// <summary>
-        /// Every option is rewritten on each set. Read any property first so the other fields hold
-        /// the reader's values.
+        /// Every option is rewritten on each set. Each setter loads the fields first, so the other
+        /// fields hold the reader's values.
         /// </summary>
         private void SetData()
         {
@@ -621,6 +634,7 @@ namespace TORVOTEC.Barcode
             }
             set
             {
+                RetrieveData();
                 bCheckXmit = value;
                 SetData();
             }
@@ -634,6 +648,7 @@ namespace TORVOTEC.Barcode
             }
             set
             {
+                RetrieveData();
                 bDig2Addenda = value;
                 SetData();
             }
@@ -647,6 +662,7 @@ namespace TORVOTEC.Barcode
             }
             set
             {
+                RetrieveData();
                 bDig5Addenda = value;
                 SetData();
             }
@@ -660,6 +676,7 @@ namespace TORVOTEC.Barcode
             }
             set
             {
+                RetrieveData();
                 bAddendaReq = value;
                 SetData();
             }
@@ -673,6 +690,7 @@ namespace TORVOTEC.Barcode
             }
             set
             {
+                RetrieveData();
                 bAddendaSep = value;
                 SetData();
             }
@@ -686,6 +704,7 @@ namespace TORVOTEC.Barcode
             }
             set
             {
+                RetrieveData();
                 bConvertISBN = value;
                 SetData();
             }
@@ -746,6 +765,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bClsiEditing = value;
                 SetData();
             }
@@ -759,13 +779,14 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bNotisEditing = value;
                 SetData();
             }
         }
         /// <summary>
         /// ReportCheckDigit and VerifyCheckDigit are separate slots (4 and 3). Setting one rewrites
-        /// the other from its cached field.
+        /// the other as the reader has it.
         /// </summary>
         public bool ReportCheckDigit
         {
@@ -776,6 +797,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bReportCheckDigit = value;
                 SetData();
             }
@@ -789,6 +811,7 @@ namespace TORVOTEC.Barcode
             }
             set 
             {
+                RetrieveData();
                 bVerifyCheckDigit = value;
                 SetData();
             }

@@ -87,7 +87,7 @@ namespace TORVOTEC.Barcode
                 ConvertBoolToUInt(this.bCheckXmit);
 
             // SetData writes every cached flag, not only the one just changed. The other flag goes
-            // to the device with whatever value was last read or set on this object.
+            // back to the device as the setter has just read it.
             this.CurrentDecoderParams.prvdec_specific.dwUntyped3 =
                 ConvertBoolToUInt(this.bConvertToEAN13);
 
@@ -151,6 +151,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 // The cache is updated before SetData because SetData copies from these fields
                 // into the parameters.
                 this.bCheckXmit = value;
@@ -172,6 +173,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 // As with CheckXmit, this field must be set before SetData runs, since SetData
                 // reads from it.
                 this.bConvertToEAN13 = value;

@@ -92,7 +92,7 @@ namespace TORVOTEC.Barcode
                 ConvertBoolToUInt(this.bVerifyCheckDigit);
 
             // All three flags are written on every call. Changing one property also sends the
-            // cached values of the other two.
+            // other two, as the setter has just read them.
             this.CurrentDecoderParams.prvdec_specific.dwUntyped1 =
                 ConvertBoolToUInt(this.bReportCheckDigit);
 
@@ -120,6 +120,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 // The field is set before SetData, because SetData copies from these fields.
                 this.bVerifyCheckDigit = value;
                 this.SetData();
@@ -140,6 +141,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 this.bReportCheckDigit = value;
                 this.SetData();
             }
@@ -158,8 +160,9 @@ namespace TORVOTEC.Barcode
 
             set
             {
-                // This works the same way as the other flag setters: cache the value first, then
-                // do a full read and write.
+                RetrieveData();
+                // This works the same way as the other flag setters: read the flags, cache the
+                // value, then do a full read and write.
                 this.bRedundancy = value;
                 this.SetData();
             }

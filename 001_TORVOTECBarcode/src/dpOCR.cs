@@ -4,6 +4,7 @@ namespace TORVOTEC.Barcode
 
     using System.Windows.Forms;
     using System.Runtime.InteropServices;
+    using TORVOTEC.Exceptions;
 
     #endregion Using Directives
 
@@ -120,9 +121,13 @@ namespace TORVOTEC.Barcode
         {
 			// The arrays must be allocated by the caller and large enough for what the native call
 			// writes into them.
-			this.SCAN_GetSetupOCR(
+			int result = this.SCAN_GetSetupOCR(
                 pnFont, ptcTemplate, ptcGroupG, 
                 ptcGroupH,ptcCheckChar,pnDirection);
+            if (result != 0)
+            {
+                throw new OperationFailureException("OCR: the scanner refused to read the OCR setup, result " + result, result);
+            }
         }
 
         /// <summary>
@@ -138,9 +143,13 @@ namespace TORVOTEC.Barcode
             OCRDirection pnDirection
         )
         {
-			this.SCAN_SetupOCR(
+			int result = this.SCAN_SetupOCR(
                 pnFont, ptcTemplate, ptcGroupG, 
                 ptcGroupH,ptcCheckChar,pnDirection);
+            if (result != 0)
+            {
+                throw new OperationFailureException("OCR: the scanner refused the OCR setup, result " + result, result);
+            }
         }
 
         /// <summary>

@@ -96,8 +96,8 @@ namespace TORVOTEC.Barcode
             this.CurrentDecoderParams.prvdec_specific.dwUntyped0 =
                 ConvertBoolToUInt(this.bCheckXmit);
 
-            // All five flags are written on each call. Changing one flag also sends the cached
-            // values of the others.
+            // All five flags are written on each call. Changing one flag also sends the others, as
+            // the setter has just read them.
             this.CurrentDecoderParams.prvdec_specific.dwUntyped2 =
                 ConvertBoolToUInt(this.bAddendaReq);
 
@@ -131,6 +131,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 // The field is set before SetData because SetData copies from the fields.
                 this.bCheckXmit = value;
                 this.SetData();
@@ -150,6 +151,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 this.bAddendaReq = value;
                 this.SetData();
             }
@@ -169,6 +171,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 this.bAddendaSep = value;
                 this.SetData();
             }
@@ -187,6 +190,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 this.bDig2Addenda = value;
                 this.SetData();
             }
@@ -205,6 +209,7 @@ namespace TORVOTEC.Barcode
 
             set
             {
+                RetrieveData();
                 this.bDig5Addenda = value;
                 this.SetData();
             }
