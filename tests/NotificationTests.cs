@@ -90,6 +90,12 @@ namespace TORVOTEC.Tests
             Assert.Equal(2, NOTIFY_StubGetState(2));
             Assert.Equal(1500, new Vibrator(Named("Vibrator")).Duration);
 
+            // A value read back before the next cycle is the one just set, and the cycle keeps it.
+            vibrator.Duration = 2500;
+            Assert.Equal(2500, vibrator.Duration);
+            vibrator.State = NotifyState.CYCLE;
+            Assert.Equal(2500, new Vibrator(Named("Vibrator")).Duration);
+
             vibrator.State = NotifyState.OFF;
             Assert.Equal(0, NOTIFY_StubGetState(2));
         }

@@ -16,9 +16,10 @@ namespace TORVOTEC.Notification
 		private string DeviceName;
 		/// <summary>
 		/// Default vibration length, 5000, used until the registry value is read or a new one is
-		/// set.
+		/// set; a value set is not replaced by reading until State CYCLE has written it.
 		/// </summary>
 		private int Var = 5000;
+		private bool DurationSet;
 		private NotifyType MyType = NotifyType.VIBRATOR;
 		private NotifyState MyState;
 		private Version MyVer;
@@ -30,10 +31,10 @@ namespace TORVOTEC.Notification
 				RegistryKey g_destination = Registry.LocalMachine;
 				RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\VIBRATOR",true);
 					
-				if(subkey != null)
+				if(subkey != null && !DurationSet)
 				{
-					// Reading overwrites any value set but not yet written, so set Duration and
-					// then set State to CYCLE without reading it in between.
+					// A value set but not yet written by State CYCLE is kept, not replaced by the
+					// registry's.
 					Var = (int)subkey.GetValue("Duration", Var);
 				}			
 
@@ -45,6 +46,7 @@ namespace TORVOTEC.Notification
 			set
 			{
 				Var = value;
+				DurationSet = true;
 			}
 		}
 		public override string Name
@@ -92,6 +94,7 @@ namespace TORVOTEC.Notification
 						
 						if(subkey2 != null) subkey2.Close();
 						g_destination.Close();
+						DurationSet = false;
 
 						LedSet(2,2);
 					}
