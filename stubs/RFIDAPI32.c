@@ -28,7 +28,10 @@
 typedef struct {
     uint8_t status, antennaNum, dataLength, tagID[UID_LENGTH];
     uint16_t lastSeen[8];
-    uint8_t readCount, dwType, dwFormat, dwOperationStatus, wStatusDetail, wReserved1, dwReserved4, dwReserved;
+    uint8_t readCount;
+    uint32_t dwType, dwFormat, dwOperationStatus;
+    uint16_t wStatusDetail, wReserved1;
+    uint32_t dwReserved4, dwReserved;
 } TYPE_TAG;
 
 /* The tag mask record, laid out as RFIDParams.TAG_MASK. */

@@ -68,6 +68,12 @@ namespace TORVOTEC.Tests
             reader.Dispose();
 
             Assert.NotEqual(0, RFIDSTUB_Trigger(1));
+
+            // Closing through Actions, before any read.
+            Reader other = new Reader();
+            Assert.Equal(0, RFIDSTUB_Trigger(0));
+            other.Actions.Dispose();
+            Assert.NotEqual(0, RFIDSTUB_Trigger(1));
         }
 
         [Fact]
@@ -85,6 +91,7 @@ namespace TORVOTEC.Tests
             Assert.Equal(2, data.TagList.TotalTags);
             Assert.Equal(0, data.TagList.NewTags);
             Assert.Equal("E2801105", data.TagList[0].ToString());
+            Assert.Equal("tag E2801105", string.Format("tag {0}", data.TagList[0]));
             Assert.Equal(2, data.TagList[0].ReadCount);
             Assert.Equal("04A1B2C3D45E6F", data.TagList[1].ToString());
             Assert.Equal(1, data.TagList[1].ReadCount);

@@ -48,13 +48,13 @@ namespace TORVOTEC.RFID
             public byte tagID15;
             public SystemTime lastSeen;
             public byte readCount;
-            public byte dwType;
-            public byte dwFormat;
-            public byte dwOperationStatus;
-            public byte wStatusDetail;
-            public byte wReserved1;
-            public byte dwReserved4;
-            public byte dwReserved;
+            public uint dwType;
+            public uint dwFormat;
+            public uint dwOperationStatus;
+            public ushort wStatusDetail;
+            public ushort wReserved1;
+            public uint dwReserved4;
+            public uint dwReserved;
         }
 
         [DllImport("RFIDAPI32.dll")]
@@ -100,7 +100,8 @@ namespace TORVOTEC.RFID
         {
             CurrentReader.Dispose();
             CurrentReader = null;
-            CurrentReaderData.Dispose();
+            if (CurrentReaderData != null)
+                CurrentReaderData.Dispose();
             CurrentReaderData = null;
         }
 
@@ -398,6 +399,7 @@ namespace TORVOTEC.RFID
 
                     if (DataLength != 16)     //When the data is shorter than 16 bytes, the block's current content is read first
                     {
+                        iRW_Tag = RFIDResults.RFID_PORT_READ_ERROR;
                         flag = RFID_MiFare_Read(BlockAddress, ReadData, (byte)16);
                     }
                     else

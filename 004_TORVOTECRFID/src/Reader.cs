@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Microsoft.WindowsCE.Forms;
+using TORVOTEC.Exceptions;
 
 namespace TORVOTEC.RFID
 {
@@ -158,9 +159,18 @@ namespace TORVOTEC.RFID
             }
 
             
-            RFID_Open();
+            int result = RFID_Open();
                         
-            OpenReader(1);
+            if (result == 0)
+                result = OpenReader(1);
+
+            // Without an open reader no call can work: release what was opened and the window, and
+            // report the failure.
+            if (result != 0)
+            {
+                Dispose();
+                throw new OperationFailureException("RFID: the reader could not be opened, result " + result, result);
+            }
 
             // The Actions and Parameters objects make their native calls on the open reader.
             prvActions.hReader = hReader;
@@ -233,9 +243,9 @@ namespace TORVOTEC.RFID
             return prvActions.CurrentReaderData;
         }
 
-        private void OpenReader(int port)
+        private int OpenReader(int port)
         {
-            RFID_OpenReaderWrapper(port);
+            return RFID_OpenReaderWrapper(port);
         }
 
         #region Wrapper Stubs .NET <=> Native
@@ -243,11 +253,11 @@ namespace TORVOTEC.RFID
         /// <summary>
         /// Each wrapper pins the handle field so native code can write the handle straight into it.
         /// </summary>
-        private unsafe void RFID_Open()
+        private unsafe int RFID_Open()
         {
             fixed (int* i = &hReader)
             {
-                RFID_Open(i);
+                return RFID_Open(i);
             }
         }
 
@@ -267,11 +277,11 @@ namespace TORVOTEC.RFID
             }
         }
 
-        private unsafe void RFID_OpenReaderWrapper(int port)
+        private unsafe int RFID_OpenReaderWrapper(int port)
         {
             fixed (int* i = &hReader)
             {
-                RFID_OpenReader(i, port);
+                return RFID_OpenReader(i, port);
             }
         }
 

@@ -116,7 +116,7 @@ namespace TORVOTEC.RFID
         /// Hex of ID bytes up to the first zero byte, e.g. 0xE2, 0x00, 0x10 gives "E2"; a zero
         /// first byte gives an empty string.
         /// </summary>
-        public string ToString()
+        public override string ToString()
         {
             string hexString = string.Empty;
 
