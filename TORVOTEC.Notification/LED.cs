@@ -10,16 +10,16 @@ namespace TORVOTEC.Notification
 	public class LED:NotifyObject
 	{
 		[DllImport("ntfyapi32.dll")]
-		static extern int NOTIFY_SetState(int dwIndex, int  dwState);
+		static extern int NOTIFY_SetState(int dwIndex, NotifyState dwState);
 
 		private NotifyType MyType;
 		private Version MyVer;
-		private int PrivateNum = new Int32();
+		private int OutputIndex;
 		private NotifyState MyState;
 		private int offDura = 1000;
 		private int OnDura = 1000;
 		private int Count = 10;
-		private string stuName = "LED";
+		private string ToStringValue = "LED";
 
 		#region Public Functions
 
@@ -27,11 +27,11 @@ namespace TORVOTEC.Notification
 		{
 			get
 			{
-				// PrivateNum is 0 for green and 1 for red; any other value, including 2 for a
+				// OutputIndex is 0 for green and 1 for red; any other value, including 2 for a
 				// Vibrator device, gives "Unkown".
-				if(PrivateNum == 0 )
+				if(OutputIndex == 0 )
 					return "Green LED";
-				else if(PrivateNum == 1)
+				else if(OutputIndex == 1)
 					return "Red LED";
 
 				return "Unkown";									
@@ -46,43 +46,43 @@ namespace TORVOTEC.Notification
 				return MyState;
 			}
 			// The state is stored before the hardware call, so State reports the requested value
-			// even when PrivateNum matches no LED and nothing is switched.
+			// even when OutputIndex matches no LED and nothing is switched.
 			set
 			{
 				MyState= value;
 				if(MyState == NotifyState.ON)
 				{
-					if(PrivateNum == 0 )
+					if(OutputIndex == 0 )
 					{
-						LedSet(0,1);
+						LedSet(0,NotifyState.ON);
 					}
-					else if(PrivateNum == 1)
+					else if(OutputIndex == 1)
 					{
-							LedSet(1,1);
+							LedSet(1,NotifyState.ON);
 					}
 				}
 				else if(MyState == NotifyState.OFF)
 				{
-					if(PrivateNum == 0 )
+					if(OutputIndex == 0 )
 					{
-						LedSet(0,0);
+						LedSet(0,NotifyState.OFF);
 					}
-					else if(PrivateNum == 1)
+					else if(OutputIndex == 1)
 					{
-						LedSet(1,0);
+						LedSet(1,NotifyState.OFF);
 					}
 				}
 				else if(MyState == NotifyState.CYCLE)
 				{
-					if(PrivateNum == 0 )
+					if(OutputIndex == 0 )
 					{
 						// Cycling sends the values last given to the setters (defaults 1000 ms on,
 						// 1000 ms off, 10 cycles), not what the getters read back.
-						LedCycle(PrivateNum,OnDura,offDura,Count);
+						LedCycle(OutputIndex,OnDura,offDura,Count);
 					}
-					else if(PrivateNum == 1)
+					else if(OutputIndex == 1)
 					{
-						LedCycle(PrivateNum,OnDura,offDura,Count);
+						LedCycle(OutputIndex,OnDura,offDura,Count);
 					}
 				}				
 				base.State = value;
@@ -118,11 +118,11 @@ namespace TORVOTEC.Notification
 			{
 				int count = 0;
 
-				if(PrivateNum == 0 )
+				if(OutputIndex == 0 )
 				{
-					RegistryKey g_destination = Registry.LocalMachine;
+					RegistryKey localMachine = Registry.LocalMachine;
 					// Opened writable although only read, so this needs write access to the key.
-					RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
+					RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
 					if(subkey != null)
 					{
 					// Returns 0 when the key is missing; the cast throws if the stored value is
@@ -131,19 +131,19 @@ namespace TORVOTEC.Notification
 					}
 
 					if(subkey != null) subkey.Close();
-					g_destination.Close();
+					localMachine.Close();
 				}
-				else if(PrivateNum == 1)
+				else if(OutputIndex == 1)
 				{
-					RegistryKey g_destination = Registry.LocalMachine;
-					RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
+					RegistryKey localMachine = Registry.LocalMachine;
+					RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
 					
 					if(subkey != null)
 					{
 					count = (int)subkey.GetValue("Count",count);
 					}
 					if(subkey != null) subkey.Close();					
-					g_destination.Close();
+					localMachine.Close();
 				}
 
 				return count;
@@ -158,35 +158,35 @@ namespace TORVOTEC.Notification
 		{
 			get
 			{
-				int count = 0;
+				int duration = 0;
 
-				if(PrivateNum == 0 )
+				if(OutputIndex == 0 )
 				{
-					RegistryKey g_destination = Registry.LocalMachine;
-					RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
+					RegistryKey localMachine = Registry.LocalMachine;
+					RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
 					
 					if(subkey != null)
 					{
-					count = (int)subkey.GetValue("OffDuration",count);
+					duration = (int)subkey.GetValue("OffDuration",duration);
 					}
 
 					if(subkey != null) subkey.Close();					
-					g_destination.Close();
+					localMachine.Close();
 				}
-				else if(PrivateNum == 1)
+				else if(OutputIndex == 1)
 				{
-					RegistryKey g_destination = Registry.LocalMachine;
-					RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
+					RegistryKey localMachine = Registry.LocalMachine;
+					RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
 					
 					if(subkey != null)
 					{
-					count = (int)subkey.GetValue("OffDuration",count);
+					duration = (int)subkey.GetValue("OffDuration",duration);
 					}
 
 					if(subkey != null) subkey.Close();
-					g_destination.Close();
+					localMachine.Close();
 				}
-				return count;
+				return duration;
 			}
 			set
 			{
@@ -197,35 +197,35 @@ namespace TORVOTEC.Notification
 		{
 			get
 			{
-				int count = 0;
+				int duration = 0;
 
-				if(PrivateNum == 0 )
+				if(OutputIndex == 0 )
 				{
-					RegistryKey g_destination = Registry.LocalMachine;
-					RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
+					RegistryKey localMachine = Registry.LocalMachine;
+					RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
 					
 					if(subkey != null)
 					{
-					count = (int)subkey.GetValue("OnDuration",count);
+					duration = (int)subkey.GetValue("OnDuration",duration);
 					}
 
 					if(subkey != null) subkey.Close();
-					g_destination.Close();
+					localMachine.Close();
 				}
-				else if(PrivateNum == 1)
+				else if(OutputIndex == 1)
 				{
-					RegistryKey g_destination = Registry.LocalMachine;
-					RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
+					RegistryKey localMachine = Registry.LocalMachine;
+					RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
 					
 					if(subkey != null)
 					{
-					count = (int)subkey.GetValue("OnDuration",count);
+					duration = (int)subkey.GetValue("OnDuration",duration);
 					}
 
 					if(subkey != null) subkey.Close();
-					g_destination.Close();
+					localMachine.Close();
 				}
-				return count;
+				return duration;
 			}
 			set
 			{
@@ -239,31 +239,31 @@ namespace TORVOTEC.Notification
 		{
 			get
 			{
-				return stuName;
+				return ToStringValue;
 			}
 			set
 			{
-				stuName = value;
+				ToStringValue = value;
 			}
 		}
 		#endregion
 		/// <summary>
-		/// A device name other than the three known ones leaves PrivateNum at 0, making this object
+		/// A device name other than the three known ones leaves OutputIndex at 0, making this object
 		/// drive the green LED.
 		/// </summary>
 		public LED(Device input)
 		{
 			if(input.DeviceName == "Green LED")
 			{
-				PrivateNum = 0;
+				OutputIndex = 0;
 			}
 			else if(input.DeviceName == "Red LED")
 			{
-				PrivateNum = 1;
+				OutputIndex = 1;
 			}
 			else if(input.DeviceName == "Vibrator")
 			{
-				PrivateNum = 2;
+				OutputIndex = 2;
 			}
 
 			MyVer = new Version();
@@ -273,11 +273,11 @@ namespace TORVOTEC.Notification
 		{
 			// Timings must be in the registry before state 2 is sent, since the cycle setup reads
 			// them from there; if the key is missing the old values are used.
-			RegistryKey g_destination = Registry.LocalMachine;
+			RegistryKey localMachine = Registry.LocalMachine;
 
 			if(Select == 0)
 			{
-				RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
+				RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\GREENLED",true);
 					
 				if(subkey != null)
 				{
@@ -290,7 +290,7 @@ namespace TORVOTEC.Notification
 			}
 			else if(Select == 1)
 			{
-				RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
+				RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\REDLED",true);
 					
 				if(subkey != null)
 				{
@@ -300,10 +300,10 @@ namespace TORVOTEC.Notification
 				}
 				if(subkey != null) subkey.Close();
 			}
-			g_destination.Close();
+			localMachine.Close();
 
-			// State 2 starts the blink cycle.
-			LedSet(Select,2);
+			// CYCLE starts the blink cycle.
+			LedSet(Select,NotifyState.CYCLE);
 		}
 
 		public void Dispose()
@@ -311,9 +311,9 @@ namespace TORVOTEC.Notification
 			
 		}
 
-		private void LedSet(int a , int b)
+		private void LedSet(int index, NotifyState state)
 		{
-			NOTIFY_SetState(a,b);
+			NOTIFY_SetState(index,state);
 		}
 	}
 }

@@ -24,32 +24,32 @@ namespace TORVOTEC.Notification
 	{
 		/// <summary>
 		/// Every index maps straight to a hardware output: 0 green LED, 1 red LED, 2 vibrator;
-		/// state 0 is off, 1 on, 2 cycle.
+		/// the state goes out as its number, 0 off, 1 on, 2 cycle.
 		/// </summary>
 		[DllImport("ntfyapi32.dll")]
-		static extern int NOTIFY_SetState(int dwIndex, int dwState);
+		static extern int NOTIFY_SetState(int dwIndex, NotifyState dwState);
 
 
-		private EventHandler c;
+		private EventHandler StateChangeHandler;
     
 		public event EventHandler StateChange
 		{
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			add		{c+=value;}
+			add		{StateChangeHandler+=value;}
 			[MethodImpl(MethodImplOptions.Synchronized)]	
-			remove	{c-=value;}
+			remove	{StateChangeHandler-=value;}
 		}
 
-		private string NotObj;
+		private string MyName;
 		public virtual string Name
 		{
 			get
 			{
-				return NotObj;
+				return MyName;
 			}
 			set
 			{
-				NotObj = value;
+				MyName = value;
 			}
 		}
 
@@ -63,18 +63,18 @@ namespace TORVOTEC.Notification
 				return PrvNotifyVersion;
 			}
 		}
-		private NotifyState MyTest;
+		private NotifyState MyState;
 		public virtual NotifyState State
 		{
 			get
 			{
-				return MyTest;
+				return MyState;
 			}
 			set
 			{
-				MyTest = value;
-				if (c != null)
-					c(this, EventArgs.Empty);
+				MyState = value;
+				if (StateChangeHandler != null)
+					StateChangeHandler(this, EventArgs.Empty);
 			}
 		}
 		private NotifyType MyType;
@@ -95,9 +95,9 @@ namespace TORVOTEC.Notification
 		/// </summary>
 		public int Dispose()
 		{
-			NOTIFY_SetState(0,0);
-			NOTIFY_SetState(1,0);
-			NOTIFY_SetState(2,0);
+			NOTIFY_SetState(0,NotifyState.OFF);
+			NOTIFY_SetState(1,NotifyState.OFF);
+			NOTIFY_SetState(2,NotifyState.OFF);
 
 			return 0;
 		}

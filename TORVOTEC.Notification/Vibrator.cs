@@ -10,15 +10,15 @@ namespace TORVOTEC.Notification
 	public class Vibrator:NotifyObject
 	{
 		[DllImport("ntfyapi32.dll")]
-		static extern int NOTIFY_SetState(int dwIndex, int dwState);
+		static extern int NOTIFY_SetState(int dwIndex, NotifyState dwState);
 
-		private int PrivateNum;
+		private int OutputIndex;
 		private string DeviceName;
 		/// <summary>
 		/// Default vibration length, 5000, used until the registry value is read or a new one is
 		/// set; a value set is not replaced by reading until State CYCLE has written it.
 		/// </summary>
-		private int Var = 5000;
+		private int Dura = 5000;
 		private bool DurationSet;
 		private NotifyType MyType = NotifyType.VIBRATOR;
 		private NotifyState MyState;
@@ -28,24 +28,24 @@ namespace TORVOTEC.Notification
 		{
 			get
 			{
-				RegistryKey g_destination = Registry.LocalMachine;
-				RegistryKey subkey = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\VIBRATOR",true);
+				RegistryKey localMachine = Registry.LocalMachine;
+				RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\VIBRATOR",true);
 					
 				if(subkey != null && !DurationSet)
 				{
 					// A value set but not yet written by State CYCLE is kept, not replaced by the
 					// registry's.
-					Var = (int)subkey.GetValue("Duration", Var);
+					Dura = (int)subkey.GetValue("Duration", Dura);
 				}			
 
 				if(subkey != null) subkey.Close();
-				g_destination.Close();
+				localMachine.Close();
 
-				return Var;
+				return Dura;
 			}
 			set
 			{
-				Var = value;
+				Dura = value;
 				DurationSet = true;
 			}
 		}
@@ -69,34 +69,34 @@ namespace TORVOTEC.Notification
 			}
 			set
 			{
-				// Only a Vibrator built from the device named "Vibrator" gets PrivateNum 2;
+				// Only a Vibrator built from the device named "Vibrator" gets OutputIndex 2;
 				// otherwise the state is stored and no hardware call is made.
 				MyState = value;
 				if(MyState == NotifyState.ON)
 				{
-					if(PrivateNum == 2)
-					LedSet(2,1);
+					if(OutputIndex == 2)
+					VibratorSet(2,NotifyState.ON);
 				}
 				else if(MyState == NotifyState.OFF)
 				{
-					if(PrivateNum == 2)
-						LedSet(2,0);
+					if(OutputIndex == 2)
+						VibratorSet(2,NotifyState.OFF);
 				}
 				else if(MyState == NotifyState.CYCLE)
 				{
-					if(PrivateNum == 2)
+					if(OutputIndex == 2)
 					{
-						RegistryKey g_destination = Registry.LocalMachine;
-						RegistryKey subkey2 = g_destination.OpenSubKey("Software\\Scnapi32\\Notification\\VIBRATOR",true);				
+						RegistryKey localMachine = Registry.LocalMachine;
+						RegistryKey subkey = localMachine.OpenSubKey("Software\\Scnapi32\\Notification\\VIBRATOR",true);				
 					
-						if(subkey2 != null)
-							subkey2.SetValue("Duration",Var);
+						if(subkey != null)
+							subkey.SetValue("Duration",Dura);
 						
-						if(subkey2 != null) subkey2.Close();
-						g_destination.Close();
+						if(subkey != null) subkey.Close();
+						localMachine.Close();
 						DurationSet = false;
 
-						LedSet(2,2);
+						VibratorSet(2,NotifyState.CYCLE);
 					}
 				}
 				base.State = value;
@@ -132,7 +132,7 @@ namespace TORVOTEC.Notification
 		{
 			if(input.DeviceName == "Vibrator")
 			{
-				PrivateNum = 2;
+				OutputIndex = 2;
 			}
 
 			// The name comes from the device, so Name is null-free only when the device has a
@@ -141,9 +141,9 @@ namespace TORVOTEC.Notification
 			MyVer = new Version();
 		}
 
-		private void LedSet(int a , int b)
+		private void VibratorSet(int index, NotifyState state)
 		{
-			NOTIFY_SetState(a,b);
+			NOTIFY_SetState(index,state);
 		}
 	}
 }
