@@ -78,7 +78,7 @@ namespace TORVOTEC.RFID
 
         internal ReaderData CurrentReaderData;
 
-        RFIDResults iRW_Tag = RFIDResults.SUCCESS;
+        RFIDResults PrvAccessResult = RFIDResults.SUCCESS;
 
         internal int hReader;
 
@@ -182,7 +182,6 @@ namespace TORVOTEC.RFID
                     // first.
                     if (ArrayCounter >= 1)
                     {
-                        int cnt = 0;
                         for (int tmpCounter = ArrayCounter - 1; tmpCounter >= 0; tmpCounter--)
                         {
 
@@ -191,8 +190,6 @@ namespace TORVOTEC.RFID
                             (tmpTag.TagID[2] != CurrentReaderData.TagList.TagArray[tmpCounter].TagID[2]) |
                             (tmpTag.TagID[3] != CurrentReaderData.TagList.TagArray[tmpCounter].TagID[3]))
                             {
-                                cnt++;
-
                                 tmpTag.DataLength = PrvWin32Tag.dataLength;
 
                             }
@@ -202,7 +199,6 @@ namespace TORVOTEC.RFID
 
                                 // ReadCount is a byte and wraps to 0 after 255 reads.
                                 CurrentReaderData.TagList.TagArray[tmpCounter].ReadCount = (byte)(CurrentReaderData.TagList.TagArray[tmpCounter].ReadCount + 1);
-                                CurrentReaderData.TagList.TagArray[tmpCounter].LastSeen = new DateTime();
                                 CurrentReaderData.TagList.TagArray[tmpCounter].LastSeen = DateTime.Now;
                                 CurrentReaderData.TagList.TagArray[tmpCounter].DataLength = tmpTag.DataLength;
                                 TagMatchFlag = true;
@@ -228,7 +224,6 @@ namespace TORVOTEC.RFID
                         {
                             CurrentReaderData.TagList.TotalTagsNum++;
                             CurrentReaderData.TagList.TagArray[ArrayCounter].ReadCount = 1;
-                            CurrentReaderData.TagList.TagArray[ArrayCounter].LastSeen = new DateTime();
                             CurrentReaderData.TagList.TagArray[ArrayCounter].LastSeen = DateTime.Now;
                             CurrentReaderData.TagList.TagArray[ArrayCounter].DataLength = tmpTag.DataLength;
 
@@ -281,7 +276,7 @@ namespace TORVOTEC.RFID
         {
             get
             {
-                return iRW_Tag; ;
+                return PrvAccessResult;
             }
         }
 
@@ -314,7 +309,7 @@ namespace TORVOTEC.RFID
 
             if (FlagAuthOK == false)
             {
-                iRW_Tag = RFIDResults.RFID_COMMAND_TIMEOUT;
+                PrvAccessResult = RFIDResults.RFID_COMMAND_TIMEOUT;
             }
             else
             {
@@ -324,7 +319,7 @@ namespace TORVOTEC.RFID
                     // RFID_TAGID_NOTMATCH.
                     if (prvTagID[i] != TagID[i])
                     {
-                        iRW_Tag = RFIDResults.RFID_TAGID_NOTMATCH;
+                        PrvAccessResult = RFIDResults.RFID_TAGID_NOTMATCH;
                         FlagKeyMatch = false;
                     }
                 }
@@ -333,11 +328,11 @@ namespace TORVOTEC.RFID
                 {
                     if (RFID_MiFare_Read(BlockAddress, prvData, DataLength) == 0)
                     {
-                        iRW_Tag = RFIDResults.SUCCESS;
+                        PrvAccessResult = RFIDResults.SUCCESS;
                     }
                     else
                     {
-                        iRW_Tag = RFIDResults.RFID_PORT_READ_ERROR;
+                        PrvAccessResult = RFIDResults.RFID_PORT_READ_ERROR;
                     }
                 }
             }
@@ -379,7 +374,7 @@ namespace TORVOTEC.RFID
 
             if (FlagAuthOK == false)
             {
-                iRW_Tag = RFIDResults.RFID_COMMAND_TIMEOUT;
+                PrvAccessResult = RFIDResults.RFID_COMMAND_TIMEOUT;
             }
             else
             {
@@ -387,30 +382,30 @@ namespace TORVOTEC.RFID
                 {
                     if (prvTagID[i] != TagID[i])
                     {
-                        iRW_Tag = RFIDResults.RFID_TAGID_NOTMATCH;
+                        PrvAccessResult = RFIDResults.RFID_TAGID_NOTMATCH;
                         FlagKeyMatch = false;
                     }
                 }
 
                 if (FlagKeyMatch == true)
                 {
-                    int flag = 0;
+                    int readResult = 0;
                     byte[] ReadData = new byte[16];
 
                     if (DataLength != 16)     //When the data is shorter than 16 bytes, the block's current content is read first
                     {
-                        iRW_Tag = RFIDResults.RFID_PORT_READ_ERROR;
-                        flag = RFID_MiFare_Read(BlockAddress, ReadData, (byte)16);
+                        PrvAccessResult = RFIDResults.RFID_PORT_READ_ERROR;
+                        readResult = RFID_MiFare_Read(BlockAddress, ReadData, 16);
                     }
                     else
                     {
-                        iRW_Tag = RFIDResults.RFID_PORT_WRITE_ERROR;
+                        PrvAccessResult = RFIDResults.RFID_PORT_WRITE_ERROR;
 
                     }
 
-                    // flag stays 0 when no read was made, so the write path also runs for full
+                    // readResult stays 0 when no read was made, so the write path also runs for full
                     // 16-byte data.
-                    if (flag == 0)
+                    if (readResult == 0)
                     {
                         for (int j = 0; j < DataLength; j++)
                         {
@@ -419,14 +414,14 @@ namespace TORVOTEC.RFID
 
                         // Always writes the full 16 bytes, the merged buffer of the previous read
                         // plus the new data.
-                        if (RFID_MiFare_Write(BlockAddress, ReadData, (byte)16) == 0)
+                        if (RFID_MiFare_Write(BlockAddress, ReadData, 16) == 0)
                         {
-                            iRW_Tag = RFIDResults.SUCCESS;
+                            PrvAccessResult = RFIDResults.SUCCESS;
 
                         }
                         else
                         {
-                            iRW_Tag = RFIDResults.RFID_PORT_WRITE_ERROR;
+                            PrvAccessResult = RFIDResults.RFID_PORT_WRITE_ERROR;
 
                         }
                     }
@@ -456,29 +451,20 @@ namespace TORVOTEC.RFID
         /// Pins the managed buffer for the call; the array must be non-empty and hold at least
         /// byteCount bytes.
         /// </summary>
-        private unsafe int RFID_MiFare_Read(byte blockAddress, byte[] CS_pData, byte byteCount)
+        private unsafe int RFID_MiFare_Read(byte blockAddress, byte[] pData, byte byteCount)
         {
-            int handle;
-
-            fixed (byte* CS_pData_temp = &CS_pData[0])
+            fixed (byte* pData_temp = &pData[0])
             {
-                handle = RFID_MiFare_Read(hReader, blockAddress, CS_pData_temp, byteCount);
-                
+                return RFID_MiFare_Read(hReader, blockAddress, pData_temp, byteCount);
             }
-            return handle;
         }
 
         private unsafe int RFID_MiFare_Write(byte blockAddress, byte[] pData, byte byteCount)
         {
-            int handle;
-
             fixed (byte* pData_temp = &pData[0])
             {
-                handle = RFID_MiFare_Write(hReader, blockAddress, pData_temp, byteCount);
-                
+                return RFID_MiFare_Write(hReader, blockAddress, pData_temp, byteCount);
             }
-            return handle;
-
         }
 
         /// <summary>
@@ -486,18 +472,13 @@ namespace TORVOTEC.RFID
         /// </summary>
         private unsafe int RFID_MiFare_Authentication(AuthMode authMode, byte[] pKey, byte[] pUID, byte blockAddress)
         {
-            int handle;
-
             fixed (byte* pKey_temp = &pKey[0])
             {
                 fixed (byte* pUID_temp = &pUID[0])
                 {
-                    handle = RFID_MiFare_Authentication(hReader, authMode, pKey_temp, pUID_temp, blockAddress);
-                    
+                    return RFID_MiFare_Authentication(hReader, authMode, pKey_temp, pUID_temp, blockAddress);
                 }
             }
-
-            return handle;
         }
 
         private unsafe void RFID_GetTagID()

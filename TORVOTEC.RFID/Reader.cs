@@ -31,17 +31,17 @@ namespace TORVOTEC.RFID
         public event TriggerEventHandler TriggerNotify;
 
         /// <summary>
-        /// Hidden message window that receives the messages posted by CALLBACK_MSG and READ_MSG;
+        /// Hidden message window that receives the messages posted by TRIGGER_MSG and READ_MSG;
         /// the two ids below must match the values those methods post.
         /// </summary>
-        internal class myMessageWindowClass : MessageWindow
+        internal class ReaderMessageWindow : MessageWindow
         {
-            public const int WM_DOTNET_MSGNUM = 0x3046;
-            public const int WM_DOTNET_EVENT = 0x3047;
+            public const int WM_DOTNET_READ = 0x3046;
+            public const int WM_DOTNET_TRIGGER = 0x3047;
 
             Reader CurrentReader;
 
-            public myMessageWindowClass(Reader r)
+            public ReaderMessageWindow(Reader r)
             {
                 CurrentReader = r;
             }
@@ -56,12 +56,12 @@ namespace TORVOTEC.RFID
 
                 switch (msg.Msg)
                 {
-                    case WM_DOTNET_MSGNUM:
+                    case WM_DOTNET_READ:
                         {
                             CurrentReader.ReaderCallback();
                             break;
                         }
-                    case WM_DOTNET_EVENT:
+                    case WM_DOTNET_TRIGGER:
                         {
                             CurrentReader.TriggerCallback();
                             break;
@@ -75,7 +75,7 @@ namespace TORVOTEC.RFID
             }
         }
 
-        private myMessageWindowClass AbstractMessageWindow;
+        private ReaderMessageWindow PrvMessageWindow;
 
         private Actions prvActions;
         internal Info pInfo;
@@ -89,7 +89,7 @@ namespace TORVOTEC.RFID
         /// Delegate signature the native trigger callback invokes; lParam 1 means pressed, any
         /// other value means released.
         /// </summary>
-        private delegate int pTriggerCallbackParam(int lParam);
+        private delegate int TriggerCallbackHandler(int lParam);
 
         Tag PrvGetTmpConfig;
         /// <summary>
@@ -97,7 +97,7 @@ namespace TORVOTEC.RFID
         /// the reader; a delegate held only by a local could be collected while the native side
         /// still calls it.
         /// </summary>
-        pTriggerCallbackParam PrvTriggerButtonHandler;
+        TriggerCallbackHandler PrvTriggerButtonHandler;
 
         internal bool Pressed_Flag;
 
@@ -114,7 +114,7 @@ namespace TORVOTEC.RFID
         private static extern unsafe int RFID_OpenReader(int* hReader, int i);
 
         [DllImport("RFIDAPI32.dll")]
-        private static extern unsafe int RFID_EnableTriggerCallback(int* phTrigger, int hReader, bool bFlag, pTriggerCallbackParam pTr, int dwTriggerMask);
+        private static extern unsafe int RFID_EnableTriggerCallback(int* phTrigger, int hReader, bool bFlag, TriggerCallbackHandler pTr, int dwTriggerMask);
 
         [DllImport("coredll.dll")]
         static extern bool PostMessage(IntPtr hWnd, uint Msg, int wParam, int lParam);
@@ -128,10 +128,10 @@ namespace TORVOTEC.RFID
         /// </summary>
         public Reader()
         {
-            //Try to create an instance of the myMessageWindowClass
-            if (AbstractMessageWindow == null)
+            //Try to create an instance of the ReaderMessageWindow
+            if (PrvMessageWindow == null)
             {
-                AbstractMessageWindow = new myMessageWindowClass(this); 
+                PrvMessageWindow = new ReaderMessageWindow(this); 
             }
             
             //Create an instance of the Actions instances
@@ -178,7 +178,7 @@ namespace TORVOTEC.RFID
 
             // Assigned before RFID_EnableTriggerCallback because that call passes this field to
             // native code.
-            PrvTriggerButtonHandler = (pTriggerCallbackParam)TriggerButtonCallbackFnc;
+            PrvTriggerButtonHandler = TriggerButtonCallbackFnc;
 
             //Enable Trigger Callback
             RFID_EnableTriggerCallback();
@@ -198,7 +198,7 @@ namespace TORVOTEC.RFID
 
             RFID_CloseReader();
 
-            AbstractMessageWindow.Dispose();
+            PrvMessageWindow.Dispose();
         }
 
         public Actions Actions
@@ -298,14 +298,14 @@ namespace TORVOTEC.RFID
 
 
         #region EVENT_HANDLER
-        internal void CALLBACK_MSG()
+        internal void TRIGGER_MSG()
         {
-            PostMessage(AbstractMessageWindow.Hwnd, (uint)(myMessageWindowClass.WM_DOTNET_EVENT), 0, 0);
+            PostMessage(PrvMessageWindow.Hwnd, ReaderMessageWindow.WM_DOTNET_TRIGGER, 0, 0);
         }
 
         internal void READ_MSG()
         {
-             PostMessage(AbstractMessageWindow.Hwnd, (uint)(myMessageWindowClass.WM_DOTNET_MSGNUM), 0, 0);
+             PostMessage(PrvMessageWindow.Hwnd, ReaderMessageWindow.WM_DOTNET_READ, 0, 0);
         }
 
         /// <summary>
@@ -318,12 +318,12 @@ namespace TORVOTEC.RFID
             if (lParam == 1)
             {
                 Pressed_Flag = true;
-                CALLBACK_MSG();
+                TRIGGER_MSG();
             }
             else
             {
                 Pressed_Flag = false;
-                CALLBACK_MSG();
+                TRIGGER_MSG();
                 READ_MSG();
             }
 
@@ -337,7 +337,7 @@ namespace TORVOTEC.RFID
         /// </summary>
         private void TriggerCallback()
         {
-            TriggerEventHandler HandlerTmp = null as TriggerEventHandler;
+            TriggerEventHandler HandlerTmp = null;
 
             if (TriggerNotify != null)
             {
@@ -375,7 +375,7 @@ namespace TORVOTEC.RFID
         /// </summary>
         private void ReaderCallback()
         {
-            EventHandler HandlerTmp = null as EventHandler;
+            EventHandler HandlerTmp = null;
 
             if (ReadNotify != null)
             {
